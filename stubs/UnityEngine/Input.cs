@@ -53,5 +53,12 @@ namespace UnityEngine
             Vector3 direction = new Vector3((2f * position.x / Screen.width - 1f) * width, (2f * position.y / Screen.height - 1f) * height, 1f);
             return new Ray(transform.position, transform.rotation * direction);
         }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float height = (float)System.Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f) * local.z, width = height * Screen.width / Screen.height;
+            return new Vector3((local.x / width + 1f) / 2f * Screen.width, (local.y / height + 1f) / 2f * Screen.height, local.z);
+        }
     }
 }
