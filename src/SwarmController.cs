@@ -36,6 +36,7 @@ public class SwarmController : MonoBehaviour
         swarmCount = swarmers.Length;
         playerTether = player.transform.position;
         otherTether = otherTarget;
+        activeTether = swarmChoice == SwarmChoices.Player ? playerTether : otherTether;
         //UnitySteer components
         foreach (var swarmer in swarmers)
         {

@@ -50,6 +50,30 @@ static class Scene
         return swarm;
     }
 
+    /// <summary>Walkable ground whose top is at y = 0.</summary>
+    public static GameObject Ground()
+    {
+        GameObject ground = Make("Ground", "Untagged", 0f, -0.5f, 0f);
+        ground.layer = LayerMask.NameToLayer("Walkable");
+        ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+        return ground;
+    }
+
+    /// <summary>The main camera, looking down at the origin from above and behind.</summary>
+    public static Camera Camera()
+    {
+        GameObject camera = Make("Main Camera", "MainCamera", 0f, 10f, -10f);
+        camera.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+        return camera.AddComponent<Camera>();
+    }
+
+    /// <summary>Points the mouse at a world point and presses a button for the next frame.</summary>
+    public static void Click(int button, Vector3 point)
+    {
+        Input.mousePosition = UnityEngine.Camera.main.WorldToScreenPoint(point);
+        Input.PressMouseButton(button);
+    }
+
     public static Scoreboard Scoreboard => GameObject.FindGameObjectWithTag("GameController").GetComponent<Scoreboard>();
     public static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
