@@ -136,4 +136,36 @@ static class Scene
         flower.stamen.Add(pollen.transform);
         return pollen;
     }
+
+    /// <summary>A DayNight with every part it drives, on a new world; Awake runs on the first frame.</summary>
+    public static DayNight Sky()
+    {
+        World();
+        DayNight sky = Make("Sky").AddComponent<DayNight>();
+        sky.sunObject = Make("Sun").AddComponent<Light>();
+        sky.moonPivot = Make("Moon pivot");
+        sky.moonFlare = sky.moonPivot.AddComponent<LensFlare>();
+        sky.moonMaterial = new Material("_Fade");
+        sky.cloudMaterial = new Material("_DayNight", "_clscale", "_cmscale", "_chscale");
+        sky.starsMaterial = new Material("_DayNight");
+        sky.stormSky = new Material("_Fade");
+        sky.dayNightMaterials = new[] { new Material("_DayNight") };
+        sky.roadMaterials = new[] { new Material("_Glossiness", "_GlossMapScale") };
+        GameObject sounds = Make("Sounds");
+        sky.ambientSource = sounds.AddComponent<AudioSource>();
+        sky.rainSource = sounds.AddComponent<AudioSource>();
+        sky.rainSound = new[] { new AudioClip(), new AudioClip() };
+        sky.thunderSound = new[] { new AudioClip() };
+        sky.particleRain = sounds.AddComponent<ParticleSystem>();
+        sky.windzones = new[] { sounds.AddComponent<WindZone>() };
+        sky.lightningParent = Make("Lightning");
+        GameObject bolt = Make("Bolt");
+        bolt.AddComponent<AudioSource>();
+        bolt.AddComponent<Light>();
+        bolt.AddComponent<Renderer>();
+        sky.lightbolts = new[] { bolt };
+        sky.startWeatherRandom = false;
+        sky.chooseRandomMoon = false;
+        return sky;
+    }
 }
