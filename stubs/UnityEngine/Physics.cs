@@ -77,7 +77,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit
@@ -94,7 +93,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    public enum RigidbodyConstraints { None = 0, FreezePosition = 14 }
+    public enum RigidbodyConstraints { FreezePosition = 14 }
 
     public class Rigidbody : Component
     {
