@@ -55,7 +55,7 @@ public class CollectNavigator : MonoBehaviour
             // matching this field after the first sort.
             queue = queue.OrderBy(x => Vector3.Distance(x.transform.position, transform.position)).ToList(); // re-sort the list - nearest foremost
 
-            if (!target) // if no target is currently available
+            if (!target || !target.CompareTag("Pollen")) // if no pollen is currently targeted - none, the player, or one now carried
             {
                 // Only an active, uncollected, untargeted object with no owner is claimed. This
                 // keeps two workers from chasing the same pollen.

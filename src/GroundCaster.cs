@@ -26,15 +26,15 @@ public class GroundCaster : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        walkableMask = LayerMask.GetMask("Walkable");
     }
 
     // Update is called once per frame
     void Update()
     {
         
-        // These masks are rebuilt every frame. Only walkableMask is used by the raycasts, and the
-        // first FixedUpdate can run before Update with a mask of 0, which hits nothing.
+        // These masks are rebuilt every frame. Only walkableMask is used by the raycasts; Start sets
+        // it too, since the first FixedUpdate can run before Update.
         layerMask = LayerMask.GetMask("Player");
         playerMask = ~layerMask;
         walkableMask = LayerMask.GetMask("Walkable");

@@ -29,13 +29,13 @@ public class MoveToClickPoint : MonoBehaviour
         if (Input.GetMouseButtonDown(2))
         {
             RaycastHit hit;
-            // With the default reach of 1, most clicks miss. The old target is then kept, but
-            // click-moving still starts.
+            // With the default reach of 1, most clicks miss. The old target is then kept, and
+            // click-moving does not start.
             if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, clickableDistance))
             {
                 target = hit.point;
+                isClickMoving = true;
             }
-            isClickMoving = true;
         }
 
         // Any manual movement or being grounded cancels click-moving in the same frame.

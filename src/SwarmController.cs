@@ -197,8 +197,9 @@ public class SwarmController : MonoBehaviour
                     swarmer.GetComponent<SteerForTether>().enabled = false;
                     swarmer.GetComponent<SteerToFollow>().enabled = false;
                     swarmer.GetComponent<SteerForPursuit>().enabled = true;
-                    // These three values reach the workers only in Pursuit mode; UseWeights writes
-                    // just the pursuit weight.
+                    // These values reach the workers only in Pursuit mode; UseWeights writes just the
+                    // pursuit weight. A quarry set here overrides the one CollectNavigator picks.
+                    if (pursuitQuarry) swarmer.GetComponent<SteerForPursuit>()._quarry = pursuitQuarry;
                     swarmer.GetComponent<SteerForPursuit>()._acceptableDistance = acceptableDistance;
                     swarmer.GetComponent<SteerForPursuit>()._slowDownOnApproach = slowOnApproach;
                     swarmer.GetComponent<SteerForPursuit>()._maxPredictionTime = maxPredictionTime;

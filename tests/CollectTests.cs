@@ -9,13 +9,20 @@ public class CollectTests
     {
         Scene.World();
         GameObject worker = Scene.Worker(0f, 1f, 0f);
-        GameObject pollen = Scene.Pollen(3f, 1f, 0f);
+        GameObject pollen = Scene.Pollen(3f, 1f, 0f), next = Scene.Pollen(3f, 1f, 3f);
 
         for (int frame = 0; frame < 500 && !Scene.Scoreboard.workerPollen.Contains(pollen); frame++) Scene.Run(1);
 
         Assert.Contains(pollen, Scene.Scoreboard.workerPollen);
         Assert.Equal("leftBasket", pollen.transform.parent.name);
         Assert.Equal(3f, worker.transform.position.x, 0.7f);
+
+        // With the first pollen carried, it goes on to the next one, banks both and then takes a new one.
+        for (int frame = 0; frame < 1500 && Scene.Scoreboard.collected.Count < 2; frame++) Scene.Run(1);
+        Assert.Equal(new[] { next, pollen }, Scene.Scoreboard.collected);
+        GameObject last = Scene.Pollen(10f, 1f, 2f);
+        for (int frame = 0; frame < 500 && !Scene.Scoreboard.workerPollen.Contains(last); frame++) Scene.Run(1);
+        Assert.Contains(last, Scene.Scoreboard.workerPollen);
     }
 
     static Flower FlowerOf(GameObject pollen) => pollen.GetComponent<CollectibleObject>().collectibleParent.parent.GetComponent<Flower>();

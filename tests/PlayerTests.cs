@@ -13,6 +13,11 @@ public class PlayerTests
         player.transform.position = new Vector3(0f, 3f, 0f);
         ThirdPersonMovement movement = player.AddComponent<ThirdPersonMovement>();
         MoveToClickPoint clickMove = player.AddComponent<MoveToClickPoint>();
+        clickMove.clickableDistance = 1f;
+        Scene.Click(2, new Vector3(8f, 0f, 0f));
+        Scene.Run(1);
+        Assert.False(clickMove.isClickMoving);
+
         clickMove.clickableDistance = 50f;
         Vector3 toTarget = (new Vector3(8f, 0f, 0f) - player.transform.position).normalized;
 

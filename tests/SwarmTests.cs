@@ -63,6 +63,7 @@ public class SwarmTests
         swarm.tetherDistance = 7f;
         swarm.followTarget = Scene.Player.transform;
         swarm.acceptableDistance = 3f;
+        swarm.pursuitQuarry = GameObject.FindGameObjectWithTag("Entrance").GetComponent<DetectableObject>();
         swarm.maxLatitudeSide = 4f;
         swarm.predictionTime = 5f;
         swarm.maxEvents = 9;
@@ -76,7 +77,7 @@ public class SwarmTests
         {
             SteeringType.Tether => worker.GetComponent<SteerForTether>()._maximumDistance == 7f,
             SteeringType.Follow => worker.GetComponent<SteerToFollow>()._target == Scene.Player.transform,
-            SteeringType.Pursuit => worker.GetComponent<SteerForPursuit>()._acceptableDistance == 3f,
+            SteeringType.Pursuit => worker.GetComponent<SteerForPursuit>()._acceptableDistance == 3f && worker.transform.position.x > 0f,
             SteeringType.Wander => worker.GetComponent<SteerForWander>()._maxLatitudeSide == 4f,
             SteeringType.Evasion => worker.GetComponent<SteerForEvasion>()._predictionTime == 5f,
             SteeringType.Fear => worker.GetComponent<SteerForFear>()._maxEvents == 9,
