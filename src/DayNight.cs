@@ -421,24 +421,24 @@ public class DayNight : MonoBehaviour
             //get a random percentile of 100 (dont add 1)
             randInt = UnityEngine.Random.Range(0, 100);
 
-            // Same cumulative banding as the weather roll in Update. With 70/10/10/10, rolls 0-70
-            // give weather 0, 71-80 give 1, 81-90 give 2, and 91-99 give 3.
-            if (randInt <= chanceOfW0)
+            // Same cumulative banding as the weather roll in Update. With 70/10/10/10, rolls 0-69
+            // give weather 0, 70-79 give 1, 80-89 give 2, and 90-99 give 3.
+            if (randInt < chanceOfW0)
             {
                 weatherType = 0;
             }
 
-            if (randInt > chanceOfW0 && randInt <= chanceOfW0 + chanceOfW1)
+            if (randInt >= chanceOfW0 && randInt < chanceOfW0 + chanceOfW1)
             {
                 weatherType = 1;
             }
 
-            if (randInt > chanceOfW0 + chanceOfW1 && randInt <= chanceOfW0 + chanceOfW1 + chanceOfW2)
+            if (randInt >= chanceOfW0 + chanceOfW1 && randInt < chanceOfW0 + chanceOfW1 + chanceOfW2)
             {
                 weatherType = 2;
             }
 
-            if (randInt > chanceOfW0 + chanceOfW1 + chanceOfW2 && randInt <= chanceOfW0 + chanceOfW1 + chanceOfW2 + chanceOfW3)
+            if (randInt >= chanceOfW0 + chanceOfW1 + chanceOfW2 && randInt < chanceOfW0 + chanceOfW1 + chanceOfW2 + chanceOfW3)
             {
                 weatherType = 3;
             }
@@ -460,7 +460,10 @@ public class DayNight : MonoBehaviour
         percipWorking = false;
 
         //set ambient source the correct clip
-        ambientSource.clip = ambient;
+        if (ambientSource != null)
+        {
+            ambientSource.clip = ambient;
+        }
 
         //set timer end to 0
         untilWeatherTimer = 0;
@@ -614,11 +617,11 @@ public class DayNight : MonoBehaviour
             //or set to the system time
             if (useSystemTime)
             {
-                // Hours plus minutes / 60, plus seconds / 600. For example, 14:30:30 gives 14 +
-                // 0.5 + 0.05 = 14.55.
+                // Hours plus minutes / 60, plus seconds / 3600. For example, 14:30:36 gives 14 +
+                // 0.5 + 0.01 = 14.51.
                 time = System.DateTime.Now.TimeOfDay.Hours;
                 time += (System.DateTime.Now.TimeOfDay.Minutes / 60.0f);
-                time += (System.DateTime.Now.TimeOfDay.Seconds / 60.0f) * 0.1f;
+                time += (System.DateTime.Now.TimeOfDay.Seconds / 3600.0f);
             }
         }
 
@@ -918,13 +921,11 @@ public class DayNight : MonoBehaviour
             daysPassed += 1;
         }
 
-        // During game hours 10 to 12, daysPassed is added to startingMoon on every frame, and the
-        // moon is re-rotated each frame when random position is on. Moon values above 29 match no
-        // texture offset below, so the last offset stays in place.
-        if (time >= 10.0f && time <= 12.0f)
+        // Once a day, during game hours 10 to 12, the moon moves on to startingMoon plus the days
+        // passed, wrapping after 29, and is re-rotated when random position is on.
+        if (time >= 10.0f && time <= 12.0f && currentMoon != (startingMoon + daysPassed) % 30)
         {
-            startingMoon = (startingMoon + daysPassed);
-            currentMoon = startingMoon;
+            currentMoon = (startingMoon + daysPassed) % 30;
 
             //CHANGE MOON X AXIS IF ACTIVATED
             if (randomMoonPosition)
@@ -1262,28 +1263,28 @@ public class DayNight : MonoBehaviour
                 //first off, reset the weather timer
                 untilWeatherTimer = 0;
 
-                // Random.Range with ints returns 0 to 99. The bands are cumulative and include
-                // their upper ends. With 70/10/10/10, rolls 0-70 give weather 0, 71-80 give 1,
-                // 81-90 give 2, and 91-99 give 3. Awake guarantees the four chances sum to 100, so
+                // Random.Range with ints returns 0 to 99. The bands are cumulative and exclude
+                // their upper ends. With 70/10/10/10, rolls 0-69 give weather 0, 70-79 give 1,
+                // 80-89 give 2, and 90-99 give 3. Awake guarantees the four chances sum to 100, so
                 // every roll lands in a band.
                 randInt = UnityEngine.Random.Range(0, 100);
 
-                if (randInt <= chanceOfW0)
+                if (randInt < chanceOfW0)
                 {
                     weatherType = 0;
                 }
 
-                if (randInt > chanceOfW0 && randInt <= chanceOfW0 + chanceOfW1)
+                if (randInt >= chanceOfW0 && randInt < chanceOfW0 + chanceOfW1)
                 {
                     weatherType = 1;
                 }
 
-                if (randInt > chanceOfW0 + chanceOfW1 && randInt <= chanceOfW0 + chanceOfW1 + chanceOfW2)
+                if (randInt >= chanceOfW0 + chanceOfW1 && randInt < chanceOfW0 + chanceOfW1 + chanceOfW2)
                 {
                     weatherType = 2;
                 }
 
-                if (randInt > chanceOfW0 + chanceOfW1 + chanceOfW2 && randInt <= chanceOfW0 + chanceOfW1 + chanceOfW2 + chanceOfW3)
+                if (randInt >= chanceOfW0 + chanceOfW1 + chanceOfW2 && randInt < chanceOfW0 + chanceOfW1 + chanceOfW2 + chanceOfW3)
                 {
                     weatherType = 3;
                 }
@@ -1346,7 +1347,7 @@ public class DayNight : MonoBehaviour
 
                 if (weatherType == 2)
                 {
-                    rainSource.clip = rainSound[1];
+                    rainSource.clip = rainSound[0];
                     rainSource.Play();
 
                     if (!alwaysForceToMax)
@@ -1732,10 +1733,10 @@ public class DayNight : MonoBehaviour
                         boltLights[randInt].enabled = true;
 
                         //randomly pick a thunder sound 
-                        randInt = UnityEngine.Random.Range(0, thunderSound.Length);
+                        tempint = UnityEngine.Random.Range(0, thunderSound.Length);
 
-                        //set one thunder source playing according to picked sound clips
-                        thunderSource[randInt].PlayOneShot(thunderSound[randInt]);
+                        //set the struck bolt's thunder source playing the picked sound clip
+                        thunderSource[randInt].PlayOneShot(thunderSound[tempint]);
                     }
                 }
 

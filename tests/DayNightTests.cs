@@ -9,7 +9,8 @@ public class DayNightTests
         DayNight sky = Scene.Sky();
         sky.startTime = 23.9f;
         sky.dayAsRealMinutes = 1f;
-        sky.startingMoon = 5;
+        sky.startingMoon = 29;
+        sky.ambientSource = null;
 
         Scene.Run(1);
         Assert.Equal(23.9f + 0.02f / 2.5f, sky.time, 4);
@@ -17,11 +18,18 @@ public class DayNightTests
         Scene.Run(12);
         Assert.True(sky.time < 0.01f);
 
-        // A passed day moves the moon on by one phase in the late morning.
-        sky.time = 10.5f;
-        Scene.Run(1);
-        Assert.Equal(6, sky.startingMoon);
-        Assert.Equal(0.666f, sky.moonMaterial.GetTextureOffset("_MainTex").y, 3);
+        // Each passed day moves the moon on by one phase, once, in the late morning; after 29 it starts again at 0.
+        foreach (Vector2 phase in new[] { new Vector2(0.666f, 0f), new Vector2(0f, 0.833f) })
+        {
+            sky.time = 10.5f;
+            Scene.Run(1);
+            Vector3 moonAngles = sky.moonPivot.transform.localEulerAngles;
+            Scene.Run(20);
+            Assert.Equal(phase, sky.moonMaterial.GetTextureOffset("_MainTex"));
+            Assert.Equal(moonAngles, sky.moonPivot.transform.localEulerAngles);
+            sky.time = 23.99f;
+            Scene.Run(2);
+        }
     }
 
     [Fact]
@@ -89,6 +97,7 @@ public class DayNightTests
         DayNight sky = Scene.Sky();
         sky.startingWeather = 3;
         sky.doNotChangeWeather = true;
+        sky.thunderSound = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
         Renderer bolt = sky.lightbolts[0].GetComponent<Renderer>();
 
         Scene.Run(1);
