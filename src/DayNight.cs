@@ -386,11 +386,11 @@ public class DayNight : MonoBehaviour
         //also, set them in the respected variable
         for (i = 0; i < lightbolts.Length; i++)
         {
-            thunderSource[i] = (AudioSource) lightbolts[i].GetComponent(typeof(AudioSource));
-            boltLights[i] = (Light) lightbolts[i].GetComponent(typeof(Light));
+            thunderSource[i] = lightbolts[i].GetComponent<AudioSource>();
+            boltLights[i] = lightbolts[i].GetComponent<Light>();
             boltLights[i].enabled = false;
 
-            boltRenderers[i] = (Renderer) lightbolts[i].GetComponent(typeof(Renderer));
+            boltRenderers[i] = lightbolts[i].GetComponent<Renderer>();
             boltRenderers[i].enabled = false;
         }
 
@@ -405,7 +405,7 @@ public class DayNight : MonoBehaviour
             //loop through each object, and set the light in the extra light array
             for (i = 0; i < objectsWithLights.Length; i++)
             {
-                extraLights[i] = (Light)objectsWithLights[i].GetComponent(typeof(Light));
+                extraLights[i] = objectsWithLights[i].GetComponent<Light>();
             }
         }
 
@@ -1783,7 +1783,7 @@ public class DayNight : MonoBehaviour
             {
                 // Bugs fade out both with daylight and with storm strength. At night (curve 0)
                 // with storm 0.5, the rate is 6 * 0.5 = 3.
-                tempFloat = Mathf.Lerp((float)maxLightningBugEmission, 0, currentCurveValue) * (1 - stormValue);
+                tempFloat = Mathf.Lerp(maxLightningBugEmission, 0, currentCurveValue) * (1 - stormValue);
 
                 //but not negatives
                 if (tempFloat < 0)
@@ -1802,7 +1802,7 @@ public class DayNight : MonoBehaviour
         {
             // With no precipitation, the storm value is zero, so only daylight reduces the bugs.
             // At curve 0 the rate is maxLightningBugEmission.
-            tempFloat = Mathf.Lerp((float)maxLightningBugEmission, 0, currentCurveValue);
+            tempFloat = Mathf.Lerp(maxLightningBugEmission, 0, currentCurveValue);
 
             if (tempFloat < 0)
             {
