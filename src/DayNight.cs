@@ -361,11 +361,11 @@ public class DayNight : MonoBehaviour
         }
 
         //set road/other materials glossiness to a base 0
-        foreach (Material min in roadMaterials)
+        foreach (Material mat in roadMaterials)
         {
-            if (min != null)
+            if (mat != null)
             {
-                min.SetFloat("_Glossiness", 0);
+                mat.SetFloat("_Glossiness", 0);
             }
             
         }
